@@ -1,0 +1,40 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using MuSNATMap.Annotations;
+using MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using ReactiveUI.Fody.Helpers;
+
+namespace MuSNATProcessAnalyzerGUI.Models
+{
+    /// <summary>
+    /// Values are set through the reactive properties; ToString gives DisplayName so the object
+    /// shows as that text wherever it is rendered as a string.
+    /// </summary>
+    public class LineConfiguration : ReactiveUI.ReactiveObject, INotifyPropertyChanged
+    {
+        [Reactive] public string KeyName { get; set; }
+        [Reactive] public SourceTable SelectedTableOption { get; set; }
+
+        [Reactive]
+        public string SelectedFieldOption { get; set; }
+
+        [Reactive] public string DisplayName { get; set; }
+
+        public override string ToString()
+        {
+            return DisplayName;
+        }
+
+        /// <summary>
+        /// This event is separate from the one ReactiveObject raises for the [Reactive] properties;
+        /// it fires only through OnPropertyChanged.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        [NotifyPropertyChangedInvocator]
+        protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+}
