@@ -177,7 +177,7 @@ namespace MuSNATWaterfall.ViewModels
                             plotModel.Axes.Add(x);
                             LinearAxis y = new LinearAxis { MajorGridlineStyle = LineStyle.Solid, MinorGridlineStyle = LineStyle.Dot };
                             plotModel.Axes.Add(y);
-                            LineSeries ls = new LineSeries { Title = "Bias", Smooth = true, Color = OxyColors.Blue };
+                            LineSeries ls = new LineSeries { Title = "Bias", InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline, Color = OxyColors.Blue };
 
                             // Points are joined in list order, so the reports should come ordered
                             // by time tag.
@@ -202,7 +202,7 @@ namespace MuSNATWaterfall.ViewModels
                             plotModel.Axes.Add(x);
                             LinearAxis y = new LinearAxis { MajorGridlineStyle = LineStyle.Solid, MinorGridlineStyle = LineStyle.Dot };
                             plotModel.Axes.Add(y);
-                            LineSeries rms = new LineSeries { Title = "RMS", Smooth = true, Color = OxyColors.Green };
+                            LineSeries rms = new LineSeries { Title = "RMS", InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline, Color = OxyColors.Green };
 
                             foreach (var point in _filteredStreams)
                             {
@@ -223,7 +223,7 @@ namespace MuSNATWaterfall.ViewModels
                             plotModel.Axes.Add(x);
                             LinearAxis y = new LinearAxis { MajorGridlineStyle = LineStyle.Solid, MinorGridlineStyle = LineStyle.Dot };
                             plotModel.Axes.Add(y);
-                            LineSeries std = new LineSeries { Title = "Std.Div.", Smooth = true, Color = OxyColors.Purple };
+                            LineSeries std = new LineSeries { Title = "Std.Div.", InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline, Color = OxyColors.Purple };
 
                             var redLine = new LineSeries() { Color = OxyColors.Transparent, MarkerFill = OxyColors.Red, MarkerType = MarkerType.Circle };
                             foreach (var point in _filteredStreams)
@@ -288,7 +288,7 @@ namespace MuSNATWaterfall.ViewModels
                 plotModel.Axes.Add(x);
                 LinearAxis y = new LinearAxis { MajorGridlineStyle = LineStyle.Solid, MinorGridlineStyle = LineStyle.Dot, Title = "PSD [dB/Hz]" }; ;
                 plotModel.Axes.Add(y);
-                LineSeries ls = new LineSeries { Smooth = true, Color = OxyColors.Blue, Title = "Stream #" + _filteredSpectrumData[0].StreamNum };
+                LineSeries ls = new LineSeries { InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline, Color = OxyColors.Blue, Title = "Stream #" + _filteredSpectrumData[0].StreamNum };
 
                 // Points are joined in list order, not sorted by frequency.
                 foreach (var point in _filteredSpectrumData)
