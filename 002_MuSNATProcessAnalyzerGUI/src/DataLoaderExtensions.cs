@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
 using MuSNATProcessAnalyzerGUI.Models;
 using MuSNATProcessAnalyzerGUI.Services;
 using OxyPlot;

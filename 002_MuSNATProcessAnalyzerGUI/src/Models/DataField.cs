@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
 using ReactiveUI.Fody.Helpers;
 
 namespace MuSNATProcessAnalyzerGUI.Models

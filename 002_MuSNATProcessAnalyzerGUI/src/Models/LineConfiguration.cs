@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using MuSNATMap.Annotations;
-using MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
 using ReactiveUI.Fody.Helpers;
 
 namespace MuSNATProcessAnalyzerGUI.Models

@@ -1,4 +1,4 @@
-using MuSNATProcessAnalyzerGUI.Services.DataLoader;
+using static MuSNATProcessAnalyzerGUI.Services.DataLoader;
 
 namespace MuSNATProcessAnalyzerGUI.Models
 {

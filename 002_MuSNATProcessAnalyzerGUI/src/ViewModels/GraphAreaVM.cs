@@ -6,7 +6,6 @@ using DynamicData.Binding;
 using MuSNATProcessAnalyzerGUI.Models;
 using ReactiveUI;
 using DynamicData;
-using MuSNATProcessAnalyzerGUI.Utils;
 using System.IO;
 
 namespace MuSNATProcessAnalyzerGUI.ViewModels

@@ -1,7 +1,6 @@
 using System.Reactive;
 using DynamicData;
 using MuSNATProcessAnalyzerGUI.Models;
-using MuSNATProcessAnalyzerGUI.Utils;
 using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 

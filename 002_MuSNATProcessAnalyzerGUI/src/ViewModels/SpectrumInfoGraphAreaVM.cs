@@ -6,7 +6,6 @@ using System.Reactive;
 using System.Reactive.Linq;
 using System.Windows;
 using MuSNATProcessAnalyzerGUI.Models;
-using MuSNATProcessAnalyzerGUI.Utils;
 using DynamicData;
 using DynamicData.Binding;
 using ReactiveUI;

@@ -1,3 +1,4 @@
+using System;
 using MuSNATProcessAnalyzerGUI.Configuration;
 using MuSNATProcessAnalyzerGUI.Models;
 using DynamicData;
@@ -6,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
-using MuSNATProcessAnalyzerGUI.Utils;
 using ReactiveUI.Fody.Helpers;
 using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
 

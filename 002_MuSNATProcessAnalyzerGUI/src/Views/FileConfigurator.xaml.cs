@@ -7,7 +7,6 @@ using System.Windows.Controls;
 
 using MuSNATProcessAnalyzerGUI.ViewModels;
 using ReactiveUI;
-using NorraLin.MuSNAT.DataModel.Surveys;
 
 using Button = System.Windows.Controls.Button;
 

@@ -3,13 +3,10 @@ using MuSNATProcessAnalyzerGUI.Models;
 using System;
 using System.Linq;
 using System.Windows.Controls;
-using MuSNATMessages;
-using MuSNATOutputs;
 using System.Windows;
 using ReactiveUI;
 using ReactiveUI.Legacy;
 using System.Reactive.Disposables;
-using MuSNATOutputs.Models;
 
 namespace MuSNATProcessAnalyzerGUI.Views
 {

@@ -1,6 +1,6 @@
 using MuSNATProcessAnalyzerGUI.ViewModels;
 using MuSNATProcessAnalyzerGUI.Configuration;
-using MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
 using System;
 using System.Reactive;
 using System.Windows;

@@ -1,8 +1,8 @@
+using System.ComponentModel;
 using System.Reactive.Disposables;
 using System.Windows;
 using System.Windows.Controls;
 using ReactiveUI;
-using NorraLin.MuSNAT.DataModel.Surveys;
 using MuSNATProcessAnalyzerGUI.ViewModels;
 using OxyPlot;
 
