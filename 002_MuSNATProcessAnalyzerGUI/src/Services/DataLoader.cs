@@ -257,17 +257,11 @@ namespace MuSNATProcessAnalyzerGUI.Services
                 // The window is centred on timeTag. An interval of 0.2 around 10.0 searches the
                 // open range from 9.9 to 10.1.
                 var to = timeTag + (fTimeTagInterval / 2);
-                // DbString may produce a comma decimal separator. The split and rejoin put a dot
-                // back so SQLite reads a number, and it assumes the text holds exactly one
-                // separator. A whole number with no separator throws, and the catch below turns
-                // that into null.
+                // DbString formats with the invariant culture, so the bounds are plain SQL numbers
+                // with a '.' decimal separator.
                 var fromS = (timeTag - fTimeTagInterval / 2).DbString();
-                var fromSsp = fromS.Split(',');
-                fromS = $"{fromSsp[0]}.{fromSsp[1]}";
 
                 var toS = to.DbString();
-                var toSsp = toS.Split(',');
-                toS = $"{toSsp[0]}.{toSsp[1]}";
 
                 var query = $@"
                     SELECT
