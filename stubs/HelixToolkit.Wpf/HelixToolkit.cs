@@ -1,5 +1,5 @@
-// Stand-in for the parts of HelixToolkit.Wpf that SurfacePlot calls, only so the WPF code compiles
-// where that package is not served. It is a plain stand-in of a 3D renderer: the builders return empty
+// Stand-in for the parts of the HelixToolkit.Core.Wpf package that SurfacePlot calls, only so the WPF code
+// compiles where that package is not served. It is a plain stand-in of a 3D renderer: the builders return empty
 // geometry and the viewport draws nothing. Windows builds use the real package.
 using System.Collections.ObjectModel;
 using System.Windows;
@@ -7,6 +7,8 @@ using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
+
+[assembly: XmlnsDefinition("http://helix-toolkit.org/wpf", "HelixToolkit.Wpf")]
 
 namespace HelixToolkit.Wpf
 {
