@@ -43,5 +43,7 @@ namespace HelixToolkit.Wpf
     public class HelixViewport3D : Control
     {
         public ObservableCollection<Visual3D> Children { get; } = new ObservableCollection<Visual3D>();
+
+        public bool ZoomExtentsWhenLoaded { get; set; }
     }
 }

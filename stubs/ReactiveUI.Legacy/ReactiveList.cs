@@ -28,7 +28,8 @@ namespace ReactiveUI.Legacy
         IObservable<T> ItemChanged { get; }
 
         /// <summary>
-        /// Until the result is disposed, neither Changed nor ItemChanged fires.
+        /// Until the result is disposed, neither Changed nor ItemChanged fires; the end of the
+        /// outermost suppression then publishes a Reset on Changed.
         /// </summary>
         IDisposable SuppressChangeNotifications();
     }
@@ -72,7 +73,11 @@ namespace ReactiveUI.Legacy
         public IDisposable SuppressChangeNotifications()
         {
             _suppressions++;
-            return Disposable.Create(() => _suppressions--);
+            return Disposable.Create(() =>
+            {
+                if (--_suppressions == 0)
+                    _changed.OnNext(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
+            });
         }
 
         protected override void ClearItems()

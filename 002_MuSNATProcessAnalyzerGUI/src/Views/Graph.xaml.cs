@@ -52,6 +52,10 @@ namespace MuSNATProcessAnalyzerGUI.Views
                 )
                 .DisposeWith(disposables);
 
+                // A PlotModel can be shown by one PlotView at a time, and a view activated again
+                // may be a new one, so this one lets go of the model when it deactivates.
+                Disposable.Create(() => PlotView.Model = null).DisposeWith(disposables);
+
                 this.OneWayBind(
                     ViewModel,
                     m => m.ConfiguratorVM,
