@@ -35,6 +35,7 @@ namespace MuSNAT.Tests
         {
             Assert.Equal("RangeStdDiv", GetStdDivField("Range"));
             Assert.Equal("PowerStdDiv", GetStdDivField("Power"));
+            Assert.Equal("RangeRateStdDiv", GetStdDivField("RangeRate"));
             Assert.Null(GetStdDivField("Height"));
             Assert.Null(GetStdDivField(null));
         }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using MuSNATProcessAnalyzerGUI.Helper;
 using MuSNATProcessAnalyzerGUI.Models;
 using MuSNATProcessAnalyzerGUI.Services;
 using SQLite;
@@ -110,6 +111,16 @@ namespace MuSNAT.Tests
 
             var stream = await _loader.LoadStreamGraphData(1, new TimeTagRange(0, 100));
             Assert.Equal(new[] { (10.0, 4.0, 5.0, 6.0), (20.0, 1.0, 2.0, 3.0) }, stream.Select(s => (s.TimeTag, s.Bias, s.StdDiv, s.RMS)));
+        }
+
+        [Fact]
+        public void ATimeTagIsWrittenWithTheFifteenDigitsOfSQLiteText()
+        {
+            // The surface queries compare the time tag's text with a REAL rounded as SQLite writes it.
+            var timeTag = 1000.0 + 0.1 + 0.1 + 0.1;
+            Assert.Equal("1000.3000000000001", timeTag.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+
+            Assert.Equal("1000.3", timeTag.DbString());
         }
 
         [Fact]

@@ -43,6 +43,14 @@ namespace MuSNAT.Tests
         }
 
         [Fact]
+        public void StandardDeviationIsTheRootOfTheMeanSquaredDeviation()
+        {
+            var series = Series((0, 1), (1, 2), (2, 3));
+
+            Assert.Equal(System.Math.Sqrt(2.0 / 3), series.GetStandardDeviationY(series.GetAverageY()), 10);
+        }
+
+        [Fact]
         public void TimeRangeKeepsOneSampleBeyondEachEdge()
         {
             var series = Series(Enumerable.Range(0, 11).Select(x => ((double)x, 0.0)).ToArray());

@@ -204,9 +204,8 @@ namespace MuSNATProcessAnalyzerGUI.Configuration
                 case "Range":
                 case "RangeModelAccuracy":
                 case "RangeNco":
+                case "RangeRate":
                 case "RangeRateResiduum":
-                // This name already ends in "StdDiv", so it maps to "RangeRateStdDivStdDiv".
-                case "RangeRateStdDiv":
                 case "RangeResiduum":
                 case "SendTime":
                 case "TropDelay":

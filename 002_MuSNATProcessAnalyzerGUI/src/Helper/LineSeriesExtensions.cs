@@ -84,7 +84,7 @@ namespace MuSNATProcessAnalyzerGUI.Helper
 
         public static double GetStandardDeviationY(this LineSeries ls, double averageY)
         {
-            return ls.Points.Select(p => p.Y - averageY).Select(dy => dy * dy).Sum() / (ls.Points.Count + 1);
+            return Math.Sqrt(ls.Points.Select(p => p.Y - averageY).Select(dy => dy * dy).Sum() / ls.Points.Count);
         }
 
         /// <summary>

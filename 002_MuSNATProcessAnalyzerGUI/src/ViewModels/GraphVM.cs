@@ -112,28 +112,30 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
                 if (source.FieldName == "Azimuth" || source.FieldName == "Elevation")
                 {
-                    foreach (var lineSeries in newLineSeries)
+                    // A std-dev band turns both its edges.
+                    foreach (var points in newLineSeries.SelectMany(ls => ls is AreaSeries band ? new[] { band.Points, band.Points2 } : new[] { ls.Points }))
                     {
                         var newPoints = new List<DataPoint>();
-                        for (int i = 0; i < lineSeries.Points.Count; i++)
+                        for (int i = 0; i < points.Count; i++)
                         {
                             // The value is converted from radians to degrees, and anything above
                             // 180 is folded by one turn. For example, 4.712 rad gives 270°, which
                             // becomes -90°, so values above π end up in -180..180.
-                            var newValue = lineSeries.Points[i].Y * 180 / Math.PI;
+                            var newValue = points[i].Y * 180 / Math.PI;
                             if (newValue > 180)
                                 newValue -= 360;
-                            newPoints.Add(new DataPoint(lineSeries.Points[i].X, newValue));
+                            newPoints.Add(new DataPoint(points[i].X, newValue));
                         }
-                        lineSeries.Points.Clear();
-                        lineSeries.Points.AddRange(newPoints);
+                        points.Clear();
+                        points.AddRange(newPoints);
                     }
                     
                 }
 
                 if (isMultiSource)
                 {
-                    foreach (var series in newLineSeries)
+                    // A std-dev band keeps its own colour.
+                    foreach (var series in newLineSeries.Where(ls => !(ls is AreaSeries)))
                     {
                         Color color = Color.FromArgb(0, 0, 0, 0);
                         // A title keeps its first assigned color for the life of this view model.
@@ -183,10 +185,10 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
             PlotModel.InvalidatePlot(true);
 
-            // Series tagged "Trend" are derived lines, so they are left out of the statistics.
-            // Average, deviation and slope are set only when exactly one real series remains;
-            // otherwise they are cleared to null.
-            var originalSeries = lineSeries.Where(ls => ls.Tag as string != "Trend").ToList();
+            // Series tagged "Trend" are derived lines and std-dev bands belong to a line, so both
+            // are left out of the statistics. Average, deviation and slope are set only when
+            // exactly one real series remains; otherwise they are cleared to null.
+            var originalSeries = lineSeries.Where(ls => ls.Tag as string != "Trend" && !(ls is AreaSeries)).ToList();
             if (originalSeries.Count == 1)
             {
                 var originalLineSeries = originalSeries[0];
@@ -291,6 +293,11 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
         private IEnumerable<LineSeries> TransformSeries(LineSeries original)
         {
+            // A std-dev band goes through as it is, gets no trend line, and is left out when a
+            // subtraction is on, since it would no longer enclose the shifted line.
+            if (original is AreaSeries)
+                return _graphConfiguration.SubtractAverage || _graphConfiguration.SubtractTrend ? new LineSeries[0] : new[] { original };
+
             var result = new List<LineSeries>();
 
             LineSeries first = original;
