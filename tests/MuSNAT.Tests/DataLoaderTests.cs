@@ -56,9 +56,11 @@ namespace MuSNAT.Tests
     public class DataLoaderTests : IClassFixture<ProcessingDatabase>
     {
         private readonly DataLoader _loader;
+        private readonly ProcessingDatabase _database;
 
         public DataLoaderTests(ProcessingDatabase database)
         {
+            _database = database;
             _loader = new DataLoader(database.FilePath);
         }
 
@@ -114,13 +116,21 @@ namespace MuSNAT.Tests
         }
 
         [Fact]
-        public void ATimeTagIsWrittenWithTheFifteenDigitsOfSQLiteText()
+        public void TheSurfacesFindTheirTimeTagAloneInSQLite()
         {
-            // The surface queries compare the time tag's text with a REAL rounded as SQLite writes it.
+            // A time tag summed from 0.1 s steps, stored as REAL beside its neighbours, found as the
+            // surface loaders ask for it.
             var timeTag = 1000.0 + 0.1 + 0.1 + 0.1;
-            Assert.Equal("1000.3000000000001", timeTag.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
+            using var db = new SQLiteConnection(_database.FilePath);
+            db.Execute("CREATE TABLE SingleAcquisitionReport (Id INTEGER PRIMARY KEY, TimeTag REAL)");
+            foreach (var (id, stored) in new[] { (1, 1000.2), (2, 1000.3), (3, timeTag), (4, 1000.4) })
+                db.Execute("INSERT INTO SingleAcquisitionReport VALUES (?, ?)", id, stored);
 
-            Assert.Equal("1000.3", timeTag.DbString());
+            var found = db.QueryScalars<int>($@"
+                SELECT Id FROM SingleAcquisitionReport
+                WHERE round(TimeTag,length(substr(TimeTag,instr(TimeTag, '.')+1, length(cast(TimeTag as text))))) = {timeTag.DbString()}");
+
+            Assert.Equal(new[] { 3 }, found);
         }
 
         [Fact]

@@ -12,9 +12,8 @@ namespace MuSNATProcessAnalyzerGUI.Helper
         public static string DbString(this double val)
         {
             // Invariant culture keeps '.' as the decimal separator, so 1.5 never becomes "1,5" on
-            // other locales. G15 gives the 15 significant digits that SQLite writes a REAL with as
-            // text, which the time tag queries compare against: 1000.3000000000001 gives "1000.3".
-            return val.ToString("G15", CultureInfo.InvariantCulture);
+            // other locales.
+            return val.ToString(CultureInfo.InvariantCulture);
         }
         public static string DbString(this float val)
         {
