@@ -41,5 +41,21 @@ namespace MuSNAT.Tests
             releases[1].SetResult(true);
             Assert.Equal(new[] { 10, 30 }, results);
         }
+
+        [Fact]
+        public void AFailedCallGivesNoValueAndLaterValuesStillRun()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            var source = new Subject<int>();
+            var results = new List<int>();
+
+            using var subscription = source.ThrottleAsync(value => value == 1
+                ? Task.FromException<int>(new InvalidOperationException("load failed"))
+                : Task.FromResult(value * 10)).Subscribe(results.Add);
+
+            source.OnNext(1);
+            source.OnNext(2);
+            Assert.Equal(new[] { 20 }, results);
+        }
     }
 }

@@ -15,7 +15,8 @@ namespace MuSNATProcessAnalyzerGUI.Helper
         /// <summary>
         /// At most one asyncFunc call runs at a time. Values arriving during a call collapse to the
         /// latest one, which runs once the call finishes. Only OnNext is forwarded: source
-        /// completion never completes the result, and asyncFunc errors never reach the observer.
+        /// completion never completes the result, and a failed asyncFunc call gives no value and
+        /// never reaches the observer, while later values still run.
         /// </summary>
         public static IObservable<R> ThrottleAsync<T, R>(
             this IObservable<T> source, Func<T, Task<R>> asyncFunc)
@@ -48,9 +49,20 @@ namespace MuSNATProcessAnalyzerGUI.Helper
 
                             // The continuation resumes on the captured synchronization context, if
                             // any, so the flags and OnNext run on that context.
-                            var result = await asyncFunc(lastSourceValue).ConfigureAwait(true);
+                            R result;
+                            try
+                            {
+                                result = await asyncFunc(lastSourceValue).ConfigureAwait(true);
+                            }
+                            catch (Exception)
+                            {
+                                continue;
+                            }
+                            finally
+                            {
+                                asyncRunning = false;
+                            }
 
-                            asyncRunning = false;
                             observer.OnNext(result);
                         }
                     };
