@@ -171,6 +171,9 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
         private void OnSourceFieldChanged()
         {
+            // No field is selected when no field of the table has the locked unit; the lines stay
+            // as they are until a field is picked.
+            if (SelectedSourceField == null) return;
             // DisplayName is the table name, so lines read "table / field".
             var field = new DataField
             {
@@ -248,14 +251,14 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
                 {
                     var unit = _graphConfiguration.Unit;
 
-                    // If no field of the table has the locked unit, FieldOptions is empty and
-                    // First() below throws.
+                    // If no field of the table has the locked unit, FieldOptions is empty and no
+                    // field is selected below.
                     FieldOptions = FieldOptions.Where(fieldName => DataDefinitions.GetUnit(fieldName) == unit).ToArray();
                 }
                 
                 // A table change always resets to the first option. Other refreshes keep the
                 // chosen field unless none is set.
-                if (SelectedSourceField == null | isTableChange) SelectedSourceField = FieldOptions.First();
+                if (SelectedSourceField == null | isTableChange) SelectedSourceField = FieldOptions.FirstOrDefault();
             }
         }
     }
