@@ -29,6 +29,7 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
         /// </summary>
         public ReactiveCommand<Unit, Unit> AddGraphCommand { get; }
         private FileConfiguration _currentFile;
+        private IDisposable _graphsSubscription;
 
         public GraphAreaVM(AppConfiguration config)
         {
@@ -43,15 +44,19 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
         private void SetFile(FileConfiguration file)
         {
-            // Cleared first so graphs of the previous file never stay listed. A null file leaves
-            // the list empty and keeps the previous _currentFile.
+            // The previous file's graphs are disposed and cleared first, so they never stay listed
+            // or keep reloading. A null file leaves the list empty and keeps the previous
+            // _currentFile.
+            _graphsSubscription?.Dispose();
             Graphs.Clear();
             if (file == null) return;
             _currentFile = file;
             // Graphs mirrors file.Graphs: one GraphVM per configuration, with adds and removes
-            // applied by Bind. AddGraph therefore only changes the model.
-            file.Graphs.Connect()
-                .Transform(graphConfig => new GraphVM(_currentFile, graphConfig))
+            // applied by Bind, and a removed GraphVM disposed. AddGraph therefore only changes the
+            // model.
+            _graphsSubscription = file.Graphs.Connect()
+                .Transform(graphConfig => new GraphVM(file, graphConfig))
+                .DisposeMany()
                 .Bind(Graphs)
                 .Subscribe();
         }

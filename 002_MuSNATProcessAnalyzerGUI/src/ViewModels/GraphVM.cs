@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
+using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -21,13 +22,14 @@ using LineSeries = OxyPlot.Series.LineSeries;
 
 namespace MuSNATProcessAnalyzerGUI.ViewModels
 {
-    public class GraphVM : ReactiveObject
+    public class GraphVM : ReactiveObject, IDisposable
     {
         private readonly DataLoader _dataLoader;
         private readonly FileConfiguration _fileConfiguration;
         private readonly GraphConfiguration _graphConfiguration;
         
         private readonly ReactiveTrigger _plotUpdates;
+        private readonly CompositeDisposable _subscriptions = new CompositeDisposable();
 
         private Dictionary<string, Color> _graphTypeColorDict;
         private int _colorIndex;
@@ -73,34 +75,39 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
         private void SetupSubscriptions()
         {
-            _graphConfiguration.Changed.Subscribe(_plotUpdates.Trigger);
-            _graphConfiguration.YSources.Connect().Subscribe(_plotUpdates.Trigger);
-            _fileConfiguration.Channels.ItemChanged.Subscribe(_plotUpdates.Trigger);
-            _fileConfiguration.ForceRefresh.Subscribe(_plotUpdates.Trigger);
-            _fileConfiguration.WhenAnyValue(x => x.SelectedTimeTagRange).Subscribe(_plotUpdates.Trigger);
+            _graphConfiguration.Changed.Subscribe(_plotUpdates.Trigger).DisposeWith(_subscriptions);
+            _graphConfiguration.YSources.Connect().Subscribe(_plotUpdates.Trigger).DisposeWith(_subscriptions);
+            _fileConfiguration.Channels.ItemChanged.Subscribe(_plotUpdates.Trigger).DisposeWith(_subscriptions);
+            _fileConfiguration.ForceRefresh.Subscribe(_plotUpdates.Trigger).DisposeWith(_subscriptions);
+            _fileConfiguration.WhenAnyValue(x => x.SelectedTimeTagRange).Subscribe(_plotUpdates.Trigger).DisposeWith(_subscriptions);
             
             // Bursts of triggers are collapsed by ThrottleAsync, and the loading runs
             // asynchronously before the rebuilt series are handed to UpdatePlotModel.
             _plotUpdates
                 .ThrottleAsync(_ => CreateLineSeries())
-                .Subscribe(UpdatePlotModel);
+                .Subscribe(UpdatePlotModel)
+                .DisposeWith(_subscriptions);
             
-            _fileConfiguration.WhenAnyValue(x => x.SelectTimeStampCoord).Subscribe(ShowLineAtTimestamp);
+            _fileConfiguration.WhenAnyValue(x => x.SelectTimeStampCoord).Subscribe(ShowLineAtTimestamp).DisposeWith(_subscriptions);
             // A negative coordinate is treated as no selection. Persistent markers are only ever
             // added here and are never removed in this class.
             _fileConfiguration.WhenAnyValue(t => t.SelectedTimetagCoord).Subscribe((t) =>
             {
                 if (t > -1)
                     ShowPersistendLineAtTimestamp(t);
-            });
+            }).DisposeWith(_subscriptions);
         }
+
+        /// <summary>
+        /// Ends every subscription, so a removed graph no longer reloads.
+        /// </summary>
+        public void Dispose() => _subscriptions.Dispose();
 
         private async Task<List<LineSeries>> CreateLineSeries()
         {
             var allSeries = new List<LineSeries>();
-            // The color index wraps back to 0 only when it equals the last palette index, and only
-            // at the start of a load. Within one load it can still run to Palette.Colors.Length,
-            // past the end, if several new titles appear.
+            // The color index is reset when it equals the last palette index at the start of a
+            // load, and is taken modulo the palette length, so new titles reuse the palette.
             if (_colorIndex.Equals(Palette.Colors.Length - 1))
                 _colorIndex = 0;
 
@@ -143,7 +150,7 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
                         // again.
                         if (!_graphTypeColorDict.ContainsKey(series.Title))
                         {
-                            color = Palette.Colors[_colorIndex++];
+                            color = Palette.Colors[_colorIndex++ % Palette.Colors.Length];
                             _graphTypeColorDict.Add(series.Title, color);
                         }
                         else
