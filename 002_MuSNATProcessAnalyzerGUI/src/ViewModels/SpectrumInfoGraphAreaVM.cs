@@ -45,10 +45,11 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
             AddGraphCommand = ReactiveCommand.Create(AddGraph, canAddGraph);
 
             // Throttle collapses a burst of range changes into one refresh, one second after the
-            // last change. The current range is also emitted on subscription, while Graphs is
-            // still empty.
+            // last change, which then runs on the UI thread beside the adds and deletes. The
+            // current range is also emitted on subscription, while Graphs is still empty.
             file.WhenAnyValue(f => f.SelectedSpectrumTimeTagRange)
                 .Throttle(TimeSpan.FromSeconds(1))
+                .ObserveOn(RxApp.MainThreadScheduler)
                 .Subscribe(UpdateGraph);
         }
 
