@@ -91,8 +91,9 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 				return;
 			var range = _file.SelectedTimeTagRange;
 			var center = range.Center;
-			// Frame spacing from the first two tags, e.g. 10.0 and 10.5 give 0.5.
-			var interval = _file.VideoFrameTimeTags[1] - _file.VideoFrameTimeTags[0];
+			// Frame spacing from the first two tags, e.g. 10.0 and 10.5 give 0.5. A single frame has
+			// no spacing, and a window 1 wide finds it.
+			var interval = _file.VideoFrameTimeTags.Count > 1 ? _file.VideoFrameTimeTags[1] - _file.VideoFrameTimeTags[0] : 1;
 
 			var closestImageTt = _file.VideoFrameTimeTags
 				.OrderBy(tt => System.Math.Abs(tt - center))
@@ -106,7 +107,10 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 				return;
 			}
 
-			BitmapSource = await _dataLoader.LoadVideoImage(closestImageTt, interval);
+			var image = await _dataLoader.LoadVideoImage(closestImageTt, interval);
+			// A load that a newer range overtook is dropped, so the frame always matches the range.
+			if (range == _file.SelectedTimeTagRange)
+				BitmapSource = image;
 		}
 	}
 }
