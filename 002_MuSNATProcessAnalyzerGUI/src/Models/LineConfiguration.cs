@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using MuSNATMap.Annotations;
 using static MuSNATProcessAnalyzerGUI.Configuration.DataDefinitions;
+using ReactiveUI;
 using ReactiveUI.Fody.Helpers;
 
 namespace MuSNATProcessAnalyzerGUI.Models
@@ -26,15 +27,19 @@ namespace MuSNATProcessAnalyzerGUI.Models
         }
 
         /// <summary>
-        /// This event is separate from the one ReactiveObject raises for the [Reactive] properties;
-        /// it fires only through OnPropertyChanged.
+        /// This is the event ReactiveObject raises for the [Reactive] properties, so a binding
+        /// through INotifyPropertyChanged sees their changes; OnPropertyChanged raises it too.
         /// </summary>
-        public event PropertyChangedEventHandler PropertyChanged;
+        public new event PropertyChangedEventHandler PropertyChanged
+        {
+            add => base.PropertyChanged += value;
+            remove => base.PropertyChanged -= value;
+        }
 
         [NotifyPropertyChangedInvocator]
         protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+            this.RaisePropertyChanged(propertyName);
         }
     }
 }
