@@ -182,9 +182,9 @@ namespace MuSNATProcessAnalyzerGUI.Services
             try
             {
                 var database = new SQLiteConnection(filePath, false);
-                // Minimum seconds and minimum week are taken separately, so across a week rollover
-                // they may come from different epochs.
-                return database.Query<T0>("SELECT MIN(GpsSec) AS GpsSec, MIN(GpsWeek) AS GpsWeek FROM EpochData").SingleOrDefault();
+                // The minimum seconds are taken within the minimum week, so across a week rollover
+                // both come from the first epoch.
+                return database.Query<T0>("SELECT MIN(GpsSec) AS GpsSec, MIN(GpsWeek) AS GpsWeek FROM EpochData WHERE GpsWeek = (SELECT MIN(GpsWeek) FROM EpochData)").SingleOrDefault();
             }
             catch (Exception)
             {
