@@ -84,8 +84,8 @@ namespace MuSNATProcessAnalyzerGUI.Services
             try
             {
                 // The second argument turns off storing DateTime values as ticks; the connection
-                // is never disposed here.
-                var database = new SQLiteConnection(filePath, false);
+                // is closed when the list is built.
+                using var database = new SQLiteConnection(filePath, false);
                 // Change tracking lets a flip of a channel's visibility reach ItemChanged, which
                 // the file configuration uses to reassign colours.
                 return new ReactiveList<SatelliteChannelConfiguration>(
@@ -115,7 +115,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // The joins keep only reports that have code-phase data, Doppler rows and Doppler
                 // correlation values, so ticks mark time tags that can actually be plotted.
                 var temp = database.Query<TempScalar>(
@@ -134,7 +134,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // A tick appears only when a channel has multi-correlation data with both
                 // code-phase offsets and frequency rows.
                 var temp = database.Query<TempScalar>(
