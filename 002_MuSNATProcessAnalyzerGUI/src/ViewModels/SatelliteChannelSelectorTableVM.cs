@@ -19,9 +19,9 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 			// to the highest. This keeps the columns lined up across rows.
 			void Update()
 			{
-				// Min and Max throw when there are no channels.
-				var minId = channels.Min(c => c.ReceiverId);
-				var maxId = channels.Max(c => c.ReceiverId);
+				// With no channels both are 0 and there are no rows.
+				var minId = channels.Select(c => c.ReceiverId).DefaultIfEmpty().Min();
+				var maxId = channels.Select(c => c.ReceiverId).DefaultIfEmpty().Max();
 
 				Rows = channels
 					.GroupBy(c => c.SatelliteId)
