@@ -11,11 +11,12 @@ using System.Linq;
 
 namespace MuSNATProcessAnalyzerGUI.ViewModels
 {
-	public class AcquisitionPlotWrapperVM : ReactiveUI.ReactiveObject
+	public class AcquisitionPlotWrapperVM : ReactiveUI.ReactiveObject, IDisposable
 	{
 		#region Fields
 		private readonly DataLoader _dataLoader;
 		private readonly FileConfiguration _file;
+		private readonly IDisposable _timeTagSubscription;
 		#endregion
 
 		public SurfacePlotVM SurfacePlotVM { get; set; }
@@ -33,9 +34,11 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 			_dataLoader = new DataLoader(file.FilePath);
 
 			// This also emits at once, so the list is ready after construction and is rebuilt for
-			// each new acquisition time tag.
-			_file.WhenAnyValue(t => t.SelectedAcquisitionTimeTag).Subscribe(UpdateSatRecDataSource);
+			// each new acquisition time tag, until the graph is deleted.
+			_timeTagSubscription = _file.WhenAnyValue(t => t.SelectedAcquisitionTimeTag).Subscribe(UpdateSatRecDataSource);
 		}
+
+		public void Dispose() => _timeTagSubscription.Dispose();
 
 		private void UpdateSatRecDataSource(double selectedTimeTag)
 		{
@@ -60,8 +63,12 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 			SurfacePlotVM.Receiver = temp.ReceiverId;
 			SurfacePlotVM.TimeTag = _file.SelectedAcquisitionTimeTag;
 
-			SurfacePlotVM.LoadSurfaceData(await _dataLoader.LoadAcquisitionSurfaceData(SelectedSatelliteReceiver, 
-				_file.SelectedAcquisitionTimeTag));
+			var surface = await _dataLoader.LoadAcquisitionSurfaceData(SelectedSatelliteReceiver, 
+				_file.SelectedAcquisitionTimeTag);
+			// A load that a newer pick or time tag overtook is dropped.
+			if (temp != SelectedSatelliteReceiver || temp.TimeTag != _file.SelectedAcquisitionTimeTag)
+				return;
+			SurfacePlotVM.LoadSurfaceData(surface);
 		}
 	}
 }

@@ -59,6 +59,8 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
                 Graphs_Odd.Remove(surfacePlotWrapperVM);
             }
 
+            surfacePlotWrapperVM?.Dispose();
+
             // maintain balance between collections
             if (Graphs_Even.Count < Graphs_Odd.Count)
             {

@@ -12,11 +12,12 @@ using System.Linq;
 
 namespace MuSNATProcessAnalyzerGUI.ViewModels
 {
-	public class MultiCorrPlotWrapperVM : ReactiveUI.ReactiveObject
+	public class MultiCorrPlotWrapperVM : ReactiveUI.ReactiveObject, IDisposable
 	{
 		#region Fields
 		private readonly DataLoader _dataLoader;
 		private readonly FileConfiguration _file;
+		private readonly IDisposable _timeTagSubscription;
 		private static readonly Random random = new Random();
 		#endregion
 
@@ -48,9 +49,11 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 			DataIsChecked = true;
 
 			// WhenAnyValue emits the current time tag immediately, so SatRecCombis is filled
-			// during construction.
-			_file.WhenAnyValue(t => t.SelectedMultiCorrTimeTag).Subscribe(UpdateSatRecDataSource);
+			// during construction, and it follows the time tag until the graph is deleted.
+			_timeTagSubscription = _file.WhenAnyValue(t => t.SelectedMultiCorrTimeTag).Subscribe(UpdateSatRecDataSource);
 		}
+
+		public void Dispose() => _timeTagSubscription.Dispose();
 
 		private void UpdateSatRecDataSource(double selectedTimeTag)
 		{
@@ -84,6 +87,9 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 			// Channel type "Data" maps to 0. Any other value maps to 1.
 			var surface = await _dataLoader.LoadMultiCorrSurfaceData(SelectedSatelliteReceiver,
 				_file.SelectedMultiCorrTimeTag, type, channelType.Equals("Data") ? 0 : 1);
+			// A load that a newer pick or time tag overtook is dropped.
+			if (temp != SelectedSatelliteReceiver || temp.TimeTag != _file.SelectedMultiCorrTimeTag)
+				return;
 
 			// An empty result leaves the current plot unchanged and sets DataIsChecked back to
 			// true.
