@@ -211,15 +211,17 @@ namespace SurfacePlot.ViewModels
                 var result = new List<double>();
 
                 NiceScale.Calculate(min, max, 10, out _, out double niceInterval, out double niceMin, out double niceMax);
+                // Repeated addition drifts, e.g. 0.1 + 0.1 + 0.1 = 0.30000000000000004, so the
+                // bounds are compared with a millionth of the interval to spare.
+                var drift = niceInterval * 1e-6;
 
-                for (double tick = niceMin; tick <= niceMax; tick += niceInterval)
+                for (double tick = niceMin; tick <= niceMax + drift; tick += niceInterval)
                 {
                     // The nice range may extend past the data, so ticks outside [min, max] are
                     // dropped.
-                    if (tick >= min && tick <= max)
+                    if (tick >= min - drift && tick <= max + drift)
                     {
-                        // Rounding hides float drift from repeated addition, e.g. 0.1 + 0.2 =
-                        // 0.30000000000000004.
+                        // Rounding hides the float drift in the label.
                         result.Add(Math.Round(tick, 2));
                     }
                 }
@@ -397,7 +399,8 @@ namespace SurfacePlot.ViewModels
 
         /// <summary>
         /// LINQ Min and Max on nullable values skip nulls. If every entry is null they return null,
-        /// which then falls back to 0. Example: x of 2, 5, 9 gives X = 2 and SizeX = 7.
+        /// which then falls back to 0. Example: x of 2, 5, 9 gives X = 2 and SizeX = 7. An axis
+        /// holding a single value gets a size of 1 centred on it, so scaling never divides by 0.
         /// </summary>
         private static Rect3D GetBoundingBox(SurfaceData surfaceData)
         {
@@ -407,7 +410,11 @@ namespace SurfacePlot.ViewModels
             var yRange = surfaceData.YValues.Max() - yMin;
             var zMin = surfaceData.ZValues.Cast<double>().Min();
             var zRange = surfaceData.ZValues.Cast<double>().Max() - zMin;
-            return new Rect3D(xMin ?? 0, yMin ?? 0, zMin, xRange ?? 0, yRange ?? 0, zRange);
+            var box = new Rect3D(xMin ?? 0, yMin ?? 0, zMin, xRange ?? 0, yRange ?? 0, zRange);
+            if (box.SizeX == 0) { box.X -= 0.5; box.SizeX = 1; }
+            if (box.SizeY == 0) { box.Y -= 0.5; box.SizeY = 1; }
+            if (box.SizeZ == 0) { box.Z -= 0.5; box.SizeZ = 1; }
+            return box;
         }
 
         public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
