@@ -153,7 +153,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // On an empty EpochData table MIN and MAX return NULL, giving a range of 0 to 0
                 // rather than an exception.
                 return database.Query<TimeTagRange>("SELECT MIN(TimeTag) AS Min, MAX(TimeTag) AS Max FROM EpochData").SingleOrDefault();
@@ -168,7 +168,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 return database.Query<TimeTagRange>("SELECT MIN(TimeTag) AS Min, MAX(TimeTag) AS Max FROM IfSample").SingleOrDefault();
             }
             catch (Exception)
@@ -181,7 +181,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // The minimum seconds are taken within the minimum week, so across a week rollover
                 // both come from the first epoch.
                 return database.Query<T0>("SELECT MIN(GpsSec) AS GpsSec, MIN(GpsWeek) AS GpsWeek FROM EpochData WHERE GpsWeek = (SELECT MIN(GpsWeek) FROM EpochData)").SingleOrDefault();
@@ -201,7 +201,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // COUNT always returns exactly one row, so Single cannot fail on an empty table.
                 return database.Query<CountEntity>("SELECT COUNT(*) AS Count FROM EpochData").Single().Count;
             }
@@ -224,7 +224,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 var epochData = database.Query<EpochDataEntity>("SELECT Timetag FROM VideoImage ORDER BY Timetag ASC");
                 return (from d in epochData
                         select d.Timetag).ToList();
@@ -239,7 +239,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // One entry per distinct satellite, receiver and time tag, so a channel acquired
                 // at several times appears several times, sorted only by satellite and receiver.
                 return new List<SatelliteChannelConfiguration>(
@@ -263,7 +263,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 return new List<SatelliteChannelConfiguration>(
                        from c in database.Query<SatelliteChannelEntity>(
                     @"SELECT DISTINCT ch.Satellite AS SatelliteId, ch.ReceiverId, ch.Timetag AS TimeTag FROM ChannelData ch INNER JOIN MultiCorrelationData md ON ch.Id = md.ChannelDataId")
@@ -290,7 +290,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         {
             try
             {
-                var database = new SQLiteConnection(filePath, false);
+                using var database = new SQLiteConnection(filePath, false);
                 // Stream numbers come out in the order the database returns them, with no sorting.
                 var temp = database.Query<TempIntScalar>("SELECT DISTINCT StreamNum FROM IfSample").Select(t => t.StreamNum);
                 return temp.ToList();
