@@ -211,8 +211,8 @@ namespace SurfacePlot.ViewModels
                 var result = new List<double>();
 
                 NiceScale.Calculate(min, max, 10, out _, out double niceInterval, out double niceMin, out double niceMax);
-                // Repeated addition drifts, e.g. 0.1 + 0.1 + 0.1 = 0.30000000000000004, so the
-                // bounds are compared with a millionth of the interval to spare.
+                // Repeated addition drifts, so the bounds are compared with a millionth of the
+                // interval to spare and a tick at the data maximum stays.
                 var drift = niceInterval * 1e-6;
 
                 for (double tick = niceMin; tick <= niceMax + drift; tick += niceInterval)
@@ -221,7 +221,8 @@ namespace SurfacePlot.ViewModels
                     // dropped.
                     if (tick >= min - drift && tick <= max + drift)
                     {
-                        // Rounding hides the float drift in the label.
+                        // Rounding hides float drift from repeated addition, e.g. 0.1 + 0.2 =
+                        // 0.30000000000000004.
                         result.Add(Math.Round(tick, 2));
                     }
                 }
