@@ -336,34 +336,34 @@ namespace SurfacePlot.ViewModels
         private static GeometryModel3D CreateSurfaceModel(Rect3D dataBoundingBox, Rect3D renderBoundingBox, SurfaceData surfaceData)
         {
             // The first dimension of ZValues pairs with YValues and the second with XValues.
-            // YValues needs at least sizex entries and XValues at least sizey.
-            int sizex = surfaceData.ZValues.GetLength(0);
-            int sizey = surfaceData.ZValues.GetLength(1);
-            var points = new Point3D[sizex, sizey];
-            var textureCoordinates = new Point[sizex, sizey];
+            // YValues needs at least sizeY entries and XValues at least sizeX.
+            int sizeY = surfaceData.ZValues.GetLength(0);
+            int sizeX = surfaceData.ZValues.GetLength(1);
+            var points = new Point3D[sizeY, sizeX];
+            var textureCoordinates = new Point[sizeY, sizeX];
 
             // Converts data coordinate to render coordinate within different bounding boxes
-            for (int ix = 0; ix < sizex; ix++)
+            for (int iy = 0; iy < sizeY; iy++)
             {
-                double? dataY = surfaceData.YValues[ix];
+                double? dataY = surfaceData.YValues[iy];
                 double? renderY = (((dataY - dataBoundingBox.Y) / dataBoundingBox.SizeY) * renderBoundingBox.SizeY) + renderBoundingBox.Y;
 
-                for (int iy = 0; iy < sizey; iy++)
+                for (int ix = 0; ix < sizeX; ix++)
                 {
-                    double? dataX = surfaceData.XValues[iy];
+                    double? dataX = surfaceData.XValues[ix];
                     double? renderX = (((dataX - dataBoundingBox.X) / dataBoundingBox.SizeX) * renderBoundingBox.SizeX) + renderBoundingBox.X;
 
-                    double? dataZ = surfaceData.ZValues[ix, iy];
+                    double? dataZ = surfaceData.ZValues[iy, ix];
                     double? normalizedZ = (dataZ - dataBoundingBox.Z) / dataBoundingBox.SizeZ;
                     double? renderZ = (normalizedZ * renderBoundingBox.SizeZ) + renderBoundingBox.Z;
 
                     // A null X or Y coordinate lands at 0 in render space, which is the plot
                     // centre.
-                    points[ix, iy] = new Point3D(renderX ?? 0, renderY ?? 0, renderZ ?? 0);
+                    points[iy, ix] = new Point3D(renderX ?? 0, renderY ?? 0, renderZ ?? 0);
                     // Both texture coordinates equal the normalized height, which places each
                     // vertex on the brush's (0,0)-(1,1) diagonal. Colour then depends only on Z:
                     // zMin takes the first stop and zMax the last.
-                    textureCoordinates[ix, iy] = new Point(normalizedZ ?? 0, normalizedZ ?? 0);
+                    textureCoordinates[iy, ix] = new Point(normalizedZ ?? 0, normalizedZ ?? 0);
                 }
             }
 
