@@ -122,8 +122,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
                 pins.Add(xys[i]);
             }
 
-            var bruh = new List<MapPin>(pins);
-            return bruh;
+            return pins;
         }
 
         public async Task<List<MapPin>> LoadEpochMapData()
@@ -169,7 +168,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         public async Task<List<XY>> LoadEKFData(DataField dataField, XYSampling sampling)
         {
             var fieldName = dataField.FieldName;
-            var whereClausesSB = WhereClauses("AuxiliaryPosition", sampling)
+            var whereClauses = WhereClauses("AuxiliaryPosition", sampling)
                 .ConcatOne("AuxiliaryPosition.NSource = 7");
             var xys = await QueryAsync<XY>($@"
                     SELECT
@@ -178,7 +177,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
                     FROM AuxiliaryPosition
                     LEFT JOIN EpochData
                         ON AuxiliaryPosition.EpochDataId = EpochData.Id
-                    WHERE {whereClausesSB.JoinToString(" AND ")}
+                    WHERE {whereClauses.JoinToString(" AND ")}
                     ORDER BY X ASC
                 ");
             return xys;
@@ -187,7 +186,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
         public async Task<List<XY>> LoadRTKLibData(DataField dataField, XYSampling sampling)
         {
             var fieldName = dataField.FieldName;
-            var whereClausesSB = WhereClauses("AuxiliaryPosition", sampling)
+            var whereClauses = WhereClauses("AuxiliaryPosition", sampling)
                 .ConcatOne("(AuxiliaryPosition.NSource = 8 OR AuxiliaryPosition.NSource = 10)");
             var xys = await QueryAsync<XY>($@"
                     SELECT
@@ -196,7 +195,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
                     FROM AuxiliaryPosition
                     LEFT JOIN EpochData
                         ON AuxiliaryPosition.EpochDataId = EpochData.Id
-                    WHERE {whereClausesSB.JoinToString(" AND ")}
+                    WHERE {whereClauses.JoinToString(" AND ")}
                     ORDER BY X ASC
                 ");
             return xys;
@@ -210,7 +209,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
             if (visibleChannelClause == "")
                 return new List<XYSatellite>();
 
-            var whereClausesSB = WhereClauses("ChannelData", sampling)
+            var whereClauses = WhereClauses("ChannelData", sampling)
                 .ConcatOne($"({visibleChannelClause})");
             var xys = await QueryAsync<XYSatellite>($@"
                     SELECT 
@@ -222,7 +221,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
                     FROM ChannelData
                     LEFT JOIN EpochData 
                         ON ChannelData.EpochDataId = EpochData.Id
-                    WHERE {whereClausesSB.JoinToString(" AND ")}
+                    WHERE {whereClauses.JoinToString(" AND ")}
                     ORDER BY X ASC
                 ");
             return xys;
@@ -234,7 +233,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
             if (visibleChannelClause == "")
                 return new List<XYSatellite>();
 
-            var whereClausesSB = WhereClauses("DiscriminatorData", sampling)
+            var whereClauses = WhereClauses("DiscriminatorData", sampling)
                 .ConcatOne($"({visibleChannelClause})");
             var xys = await QueryAsync<XYSatellite>($@"
                     SELECT 
@@ -244,7 +243,7 @@ namespace MuSNATProcessAnalyzerGUI.Services
                         DiscriminatorData.Satellite as SatelliteId,
                         ReceiverId
                     FROM DiscriminatorData
-                    WHERE {whereClausesSB.JoinToString(" AND ")}
+                    WHERE {whereClauses.JoinToString(" AND ")}
                     ORDER BY X ASC
                 ");
             return xys;

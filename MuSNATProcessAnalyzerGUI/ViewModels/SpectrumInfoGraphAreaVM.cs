@@ -93,10 +93,8 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
         }
         public void DeleteGraph(HeatMapVM heatMapVM)
         {
-            ObservableCollection<HeatMapVM> graphs = Graphs;
             // Removing a map that is not in the list does nothing.
-            graphs.Remove(heatMapVM);
-            Graphs = graphs;
+            Graphs.Remove(heatMapVM);
         }
     }
 }
