@@ -57,8 +57,8 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
             _graphConfiguration = graphConfiguration;
             _dataLoader = new DataLoader(_fileConfiguration.FilePath);
 
-            // Judging by the true argument, the trigger appears to fire once at start so the first
-            // plot is built without waiting for a change.
+            // The true argument makes the trigger fire once at start, so the first plot is built
+            // without waiting for a change.
             _plotUpdates = new ReactiveTrigger(true);
             _graphTypeColorDict = new Dictionary<string, Color>();
             _colorIndex = 0;

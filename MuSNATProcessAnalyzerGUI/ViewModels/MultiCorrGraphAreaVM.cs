@@ -20,8 +20,8 @@ using System.Reactive.Concurrency;
 namespace MuSNATProcessAnalyzerGUI.ViewModels
 {
     /// <summary>
-    /// Splits graphs across two collections, presumably shown as two columns; Even always holds as
-    /// many as Odd or one more.
+    /// Splits graphs across two collections, shown as two columns; Even always holds as many as
+    /// Odd or one more.
     /// </summary>
     public class MultiCorrGraphAreaVM : ReactiveObject
     {
