@@ -306,10 +306,7 @@ namespace SurfacePlot.ViewModels
             meshBuilder.AddBoundingBox(bbRender, lineWidth);
             // AddTextLabel has already put the tick cylinders into meshBuilder. ToMesh must
             // therefore run after every label, so that ticks and box lines form one black mesh.
-            var gr = meshBuilder.ToMesh();
-            Material m = Materials.Black;
-            var gm = new GeometryModel3D(gr, m);
-            models.Children.Add(gm);
+            models.Children.Add(new GeometryModel3D(meshBuilder.ToMesh(), Materials.Black));
 
             return models;
 
