@@ -58,15 +58,15 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 		{
 			// sel indexes the current SatRecCombis and must be in range.
 			SelectedSatelliteReceiver = SatRecCombis[sel];
-			var temp = SelectedSatelliteReceiver;
-			SurfacePlotVM.Satellite = temp.SatelliteId;
-			SurfacePlotVM.Receiver = temp.ReceiverId;
+			var selection = SelectedSatelliteReceiver;
+			SurfacePlotVM.Satellite = selection.SatelliteId;
+			SurfacePlotVM.Receiver = selection.ReceiverId;
 			SurfacePlotVM.TimeTag = _file.SelectedAcquisitionTimeTag;
 
 			var surface = await _dataLoader.LoadAcquisitionSurfaceData(SelectedSatelliteReceiver, 
 				_file.SelectedAcquisitionTimeTag);
 			// A load that a newer pick or time tag overtook is dropped.
-			if (temp != SelectedSatelliteReceiver || temp.TimeTag != _file.SelectedAcquisitionTimeTag)
+			if (selection != SelectedSatelliteReceiver || selection.TimeTag != _file.SelectedAcquisitionTimeTag)
 				return;
 			SurfacePlotVM.LoadSurfaceData(surface);
 		}

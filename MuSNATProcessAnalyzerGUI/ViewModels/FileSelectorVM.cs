@@ -19,10 +19,10 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
         public FileSelectorVM(AppConfiguration config)
         {
-            FileLoader ld = new FileLoader(config);
+            FileLoader fileLoader = new FileLoader(config);
 
             // Initialize ReactiveCommands
-            SelectNewFileCommand = ReactiveCommand.Create(() => ld.OpenFileDialog());
+            SelectNewFileCommand = ReactiveCommand.Create(() => fileLoader.OpenFileDialog());
 
             AvailableFilePaths = config.AvailableFiles;
 
@@ -31,7 +31,7 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
             config.WhenAnyValue(x => x.CurrentFile.FilePath).Subscribe(x => SelectedFilePath = x);
             // Changing the selection loads that file, which in turn updates CurrentFile and the
             // path shown above.
-            this.WhenAnyValue(x => x.SelectedFilePath).Subscribe(ld.LoadFile);
+            this.WhenAnyValue(x => x.SelectedFilePath).Subscribe(fileLoader.LoadFile);
         }
     }
 }

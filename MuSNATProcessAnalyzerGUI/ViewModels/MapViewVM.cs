@@ -51,10 +51,10 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 
 		public async void LoadData()
 		{
-			var result = await dataLoader.LoadEpochMapData();
-			var result2 = await dataLoader.LoadAuxiliaryData();
-			MapVM.LoadDataToMap(result, currentFile.SelectedTimeTagRange.Min, currentFile.SelectedTimeTagRange.Max);
-			MapVM.LoadAuxiliaryDataToMap(result2);
+			var epochPins = await dataLoader.LoadEpochMapData();
+			var auxiliaryPins = await dataLoader.LoadAuxiliaryData();
+			MapVM.LoadDataToMap(epochPins, currentFile.SelectedTimeTagRange.Min, currentFile.SelectedTimeTagRange.Max);
+			MapVM.LoadAuxiliaryDataToMap(auxiliaryPins);
 		}
 
 		public void UpdateSelectedCoord(double timeStamp)

@@ -80,15 +80,15 @@ namespace MuSNATProcessAnalyzerGUI.ViewModels
 		{
 			// sel must be a valid index into the current SatRecCombis.
 			SelectedSatelliteReceiver = SatRecCombis[sel];
-			var temp = SelectedSatelliteReceiver;
-			SurfacePlotVM.Satellite = temp.SatelliteId;
-			SurfacePlotVM.Receiver = temp.ReceiverId;
+			var selection = SelectedSatelliteReceiver;
+			SurfacePlotVM.Satellite = selection.SatelliteId;
+			SurfacePlotVM.Receiver = selection.ReceiverId;
 			SurfacePlotVM.TimeTag = _file.SelectedMultiCorrTimeTag;
 			// Channel type "Data" maps to 0. Any other value maps to 1.
 			var surface = await _dataLoader.LoadMultiCorrSurfaceData(SelectedSatelliteReceiver,
 				_file.SelectedMultiCorrTimeTag, type, channelType.Equals("Data") ? 0 : 1);
 			// A load that a newer pick or time tag overtook is dropped.
-			if (temp != SelectedSatelliteReceiver || temp.TimeTag != _file.SelectedMultiCorrTimeTag)
+			if (selection != SelectedSatelliteReceiver || selection.TimeTag != _file.SelectedMultiCorrTimeTag)
 				return;
 
 			// An empty result leaves the current plot unchanged and sets DataIsChecked back to

@@ -64,7 +64,7 @@ namespace MuSNATProcessAnalyzerGUI.Views
                 .DisposeWith(disposables);
 
                 // Bind scroll (zoom)
-                BindOxyShiftWheelCommand(
+                BindOxyWheelCommand(
                     this.PlotView,
                     OxyModifierKeys.None,
                     (args) => ViewModel.HandleZoom(args)
@@ -115,21 +115,21 @@ namespace MuSNATProcessAnalyzerGUI.Views
         /// disposable unbinds the same command instance, so each activation adds and removes
         /// exactly one binding.
         /// </summary>
-        private static IDisposable BindOxyShiftWheelCommand(
+        private static IDisposable BindOxyWheelCommand(
                 IPlotView plotView,
                 OxyModifierKeys modifiers,
                 Action<OxyMouseWheelEventArgs> action
             )
         {
-            var pv = plotView.ActualController;
+            var plotController = plotView.ActualController;
 
-            var _command = new DelegatePlotCommand<OxyMouseWheelEventArgs>(
+            var command = new DelegatePlotCommand<OxyMouseWheelEventArgs>(
                     (view, controller, args) => action(args)
                 );
-            pv.BindMouseWheel(modifiers, _command);
+            plotController.BindMouseWheel(modifiers, command);
 
             return System.Reactive.Disposables.Disposable.Create(
-                () => pv.Unbind(_command)
+                () => plotController.Unbind(command)
             );
         }
         #endregion Constructor
